@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ResourceRef : MonoBehaviour
+{
+	public string path;
+}
