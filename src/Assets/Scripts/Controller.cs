@@ -222,7 +222,7 @@ public class Controller : MonoBehaviour {
     public void AcceptQuests() {
         if (currentState == null || currentState.name != "Quest") {
             foreach (Quest quest in GetComponentsInChildren<Quest>()) {
-                if (quest.state == Quest.AcceptationState.NotAccepted) {
+                if (quest.acceptation == Quest.AcceptationState.NotAccepted) {
                     print(quest.gameObject.name);
                     if (!string.IsNullOrEmpty(quest.description)) {
                         this.quest = quest;

@@ -173,6 +173,7 @@ public class Game : MonoBehaviour
 			source.volume = 0;
 			source.loop = true;
 			source.clip = clip;
+			source.Play();
 			activeSource = source;	
 		}
 	}

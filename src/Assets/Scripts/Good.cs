@@ -1,0 +1,5 @@
+public enum Good {
+	Knippel,
+	Carcass,
+	Bomb
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Port : MonoBehaviour {
+
+	public string title = "Port";
+	public ShipFake[] ships = new ShipFake[0];
+}

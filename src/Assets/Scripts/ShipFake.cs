@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShipFake : MonoBehaviour {
+
+	public Ship shipSource;
+}

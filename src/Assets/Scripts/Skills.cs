@@ -1,0 +1,4 @@
+public enum Skills {
+	Charisma,
+	Repair
+}

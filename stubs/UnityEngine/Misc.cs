@@ -1,0 +1,105 @@
+// Stand-in for the Unity engine (UnityEngine): Time, Screen, Application, Physics, Resources, PlayerPrefs, Debug, attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine;
+
+public static class Time
+{
+	internal static double now, level, real;
+	public static float timeScale = 1, fixedDeltaTime = 0.02f;
+	public static float deltaTime => 0.02f * timeScale;
+	public static float time => (float)now;
+	public static float timeSinceLevelLoad => (float)level;
+	public static float realtimeSinceStartup => (float)real;
+	public static int frameCount { get; internal set; }
+}
+
+public static class Screen
+{
+	public static int width => 1024;
+	public static int height => 768;
+	public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+	public static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
+}
+
+public static class Application
+{
+	public static RuntimePlatform platform => Host.platform;
+	public static int loadedLevel { get; internal set; }
+	public static bool isPlaying => true;
+	public static void LoadLevel(int level) => Host.pending = level;
+	public static void Quit() { }
+}
+
+public static class Physics
+{
+	public static Vector3 gravity = new(0, -9.81f, 0);
+}
+
+public static class Resources
+{
+	public static Object Load(string path) => Host.Resource(path);
+	public static Object Load(string path, Type type)
+	{
+		Object o = Load(path);
+		GameObject g = o as GameObject ?? (o as Component)?.gameObject;
+		return typeof(Component).IsAssignableFrom(type) && g ? g.GetComponent(type) : type == typeof(GameObject) ? g : type.IsInstanceOfType(o) ? o : null;
+	}
+	public static void UnloadUnusedAssets() { }
+}
+
+public static class PlayerPrefs
+{
+	static Dictionary<string, object> d = new();
+	internal static string file;
+	internal static void Load(string path)
+	{
+		file = path;
+		d.Clear();
+		if (path != null && File.Exists(path))
+			foreach (JsonProperty p in JsonDocument.Parse(File.ReadAllText(path)).RootElement.EnumerateObject())
+				d[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.TryGetInt32(out int i) ? (object)i : p.Value.GetSingle();
+	}
+	static void Set(string key, object v) { d[key] = v; Save(); }
+	public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(d)); }
+	public static int GetInt(string key, int def = 0) => d.GetValueOrDefault(key) is int i ? i : def;
+	public static float GetFloat(string key, float def = 0) => d.GetValueOrDefault(key) switch { float f => f, int i => i, _ => def };
+	public static string GetString(string key, string def = "") => d.GetValueOrDefault(key) as string ?? def;
+	public static void SetInt(string key, int v) => Set(key, v);
+	public static void SetFloat(string key, float v) => Set(key, v);
+	public static void SetString(string key, string v) => Set(key, v);
+	public static bool HasKey(string key) => d.ContainsKey(key);
+	public static void DeleteKey(string key) { d.Remove(key); Save(); }
+	public static void DeleteAll() { d.Clear(); Save(); }
+}
+
+public static class Debug
+{
+	public static void Log(object message) => Host.Log?.Invoke(message + "");
+	public static void LogWarning(object message) => Host.Log?.Invoke("warning: " + message);
+	public static void LogError(object message) => Host.Log?.Invoke("error: " + message);
+	public static void LogException(Exception e) => LogError(e);
+}
+
+public class UnityException : Exception
+{
+	public UnityException() { }
+	public UnityException(string message) : base(message) { }
+}
+
+public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+public sealed class RequireComponent : Attribute
+{
+	public Type[] types;
+	public RequireComponent(params Type[] types) => this.types = types;
+}
+
+public sealed class HideInInspector : Attribute { }
+public sealed class SerializeField : Attribute { }
+public sealed class ExecuteInEditMode : Attribute { }
+public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
