@@ -41,7 +41,9 @@ public class Ship : Target {
 		base.Start();
 		trail = GetComponent<Trail>();
 		RenderedListener.Add(this, this, null);
-		Moving();
+		if (!controller) {
+			Moving();
+		}
 	}
 
 	public void Moving () {
@@ -152,7 +154,7 @@ public class Ship : Target {
 
 	void OnTriggerEnter (Collider other) {
 		Port port = other.GetParentComponent<Port>();
-		if (port) {
+		if (port && moving) {
 			moving = false;
 			if (controller) {
 				controller.ShipPortEnter(port);
