@@ -64,7 +64,7 @@ public static class PlayerPrefs
 				d[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.TryGetInt32(out int i) ? (object)i : p.Value.GetSingle();
 	}
 	static void Set(string key, object v) { d[key] = v; Save(); }
-	public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(d)); }
+	public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(d, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping })); }
 	public static int GetInt(string key, int def = 0) => d.GetValueOrDefault(key) is int i ? i : def;
 	public static float GetFloat(string key, float def = 0) => d.GetValueOrDefault(key) switch { float f => f, int i => i, _ => def };
 	public static string GetString(string key, string def = "") => d.GetValueOrDefault(key) as string ?? def;
