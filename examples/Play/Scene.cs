@@ -77,6 +77,7 @@ public static class Scene
 		ship.radar.range = range;
 		C<SphereCollider>(g, c => c.radius = 3);
 		C<Trail>(g);
+		C<MeshRenderer>(O("Hull", g));
 		C<ResourceRef>(g, r => r.path = "Ships/" + title);
 		for (int i = 0; i < cannons; i++)
 		{
