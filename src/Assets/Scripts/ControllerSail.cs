@@ -128,7 +128,7 @@ public class ControllerSail : GuiControllerState {
 			}
 		}
 
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			PlayTap();
 			
