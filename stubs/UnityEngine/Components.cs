@@ -6,7 +6,7 @@ namespace UnityEngine;
 
 public class Camera : Behaviour
 {
-	public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
+	public float fieldOfView = 60;
 	public float aspect => (float)Screen.width / Screen.height;
 	public static Camera main => Host.Scene().Where(g => g.active && g.tag == "MainCamera").Select(g => g.camera).FirstOrDefault(c => c && c.enabled);
 	public static Camera mainCamera => main;
@@ -17,8 +17,6 @@ public class Camera : Behaviour
 		return new(0.5f + l.x / (l.z * tan * aspect) / 2, 0.5f + l.y / (l.z * tan) / 2, l.z);
 	}
 	public Vector3 ViewportToWorldPoint(Vector3 v) => transform.position + transform.rotation * new Vector3((v.x - 0.5f) * 2 * v.z * tan * aspect, (v.y - 0.5f) * 2 * v.z * tan, v.z);
-	public Vector3 WorldToScreenPoint(Vector3 p) => Vector3.Scale(WorldToViewportPoint(p), new(Screen.width, Screen.height, 1));
-	public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(new(p.x / Screen.width, p.y / Screen.height, p.z));
 }
 
 public class Renderer : Component
@@ -27,7 +25,6 @@ public class Renderer : Component
 	Material mat;
 	[NonSerialized] bool own;
 	[NonSerialized] internal bool seen;
-	public bool isVisible => seen;
 	public Material sharedMaterial { get => mat; set { mat = value; own = false; } }
 	public Material material
 	{
@@ -63,17 +60,6 @@ public class Mesh : Object
 	public int[] triangles { get => (int[])t.Clone(); set => t = (int[])value.Clone(); }
 	public void Clear() { v = n = new Vector3[0]; u = new Vector2[0]; c = new Color[0]; t = new int[0]; }
 	internal Mesh Copy() => new() { name = name + " Instance", v = v, n = n, u = u, c = c, t = t };
-	public void RecalculateBounds() { }
-	public void RecalculateNormals()
-	{
-		var r = new Vector3[v.Length];
-		for (int i = 0; i + 2 < t.Length; i += 3)
-		{
-			Vector3 f = Vector3.Cross(v[t[i + 1]] - v[t[i]], v[t[i + 2]] - v[t[i]]);
-			r[t[i]] += f; r[t[i + 1]] += f; r[t[i + 2]] += f;
-		}
-		n = Array.ConvertAll(r, x => x.normalized);
-	}
 }
 
 public class Material : Object
@@ -84,13 +70,7 @@ public class Material : Object
 	public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 }
 
-public class Texture : Object
-{
-	public virtual int width => 1;
-	public virtual int height => 1;
-}
-
-public class Texture2D : Texture { }
+public class Texture : Object { }
 
 public class Collider : Component
 {
@@ -107,8 +87,8 @@ public class SphereCollider : Collider
 
 public class ParticleEmitter : Component
 {
-	public bool emit = true, useWorldSpace, enabled = true;
-	[NonSerialized] public int emitted;
+	public bool emit = true, useWorldSpace;
+	public int emitted;
 	public void Emit() => emitted++;
 	public void Emit(int count) => emitted += count;
 }
@@ -129,7 +109,6 @@ public class AudioSource : Behaviour
 	public float volume { get => vol; set => vol = Mathf.Clamp01(value); }
 	public bool isPlaying => playing;
 	public void Play() { if (clip) { playing = true; Host.Log?.Invoke("sound " + clip.name); } }
-	public void Stop() => playing = false;
 	public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { if (clip) Host.Log?.Invoke("sound " + clip.name); }
 }
 

@@ -40,7 +40,7 @@ public static class Host
 		drawn = new();
 		pending = -1;
 		Time.frameCount = 0;
-		Time.now = Time.level = Time.real = 0;
+		Time.now = Time.level = 0;
 		Time.timeScale = 1;
 		Random.seed = 0;
 		PlayerPrefsFile = null;
@@ -48,7 +48,6 @@ public static class Host
 		acceleration = Vector3.zero;
 		Input.deviceOrientation = DeviceOrientation.Unknown;
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
-		Application.loadedLevel = 0;
 		GUI.skin = null;
 		GUI.enabled = true;
 	}
@@ -67,7 +66,6 @@ public static class Host
 		pending = -1;
 		foreach (GameObject g in Scene()) if (!g.transform.par && !g.keep) Kill(g);
 		Destroys();
-		Application.loadedLevel = level;
 		Time.level = 0;
 		levels[level]();
 	}
@@ -77,7 +75,6 @@ public static class Host
 		Time.frameCount++;
 		Time.now += Time.deltaTime;
 		Time.level += Time.deltaTime;
-		Time.real += 0.02;
 		(down, pressed, up, released, clicks, nextClicks) = (pressed, new(), released, new(), nextClicks, new());
 		for (var bs = Behaviours(); bs.Exists(b => Live(b) && !b.started); bs = Behaviours()) bs.ForEach(b => Begin(b));
 		Triggers();
@@ -180,9 +177,9 @@ public static class Host
 		return r;
 	}
 
-	internal static Coroutine Run(MonoBehaviour b, IEnumerator e, string name)
+	internal static Coroutine Run(MonoBehaviour b, IEnumerator e)
 	{
-		Coroutine c = new() { b = b, e = e, name = name };
+		Coroutine c = new() { b = b, e = e };
 		routines.Add(c);
 		Step(c);
 		return c;

@@ -6,43 +6,26 @@ namespace UnityEngine;
 
 public static class Mathf
 {
-	public const float PI = (float)Math.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity, Epsilon = float.Epsilon;
+	public const float PI = (float)Math.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Infinity = float.PositiveInfinity;
 	public static float Sin(float f) => (float)Math.Sin(f);
 	public static float Cos(float f) => (float)Math.Cos(f);
 	public static float Tan(float f) => (float)Math.Tan(f);
-	public static float Asin(float f) => (float)Math.Asin(f);
 	public static float Acos(float f) => (float)Math.Acos(f);
-	public static float Atan(float f) => (float)Math.Atan(f);
 	public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	public static float Sqrt(float f) => (float)Math.Sqrt(f);
 	public static float Abs(float f) => Math.Abs(f);
-	public static int Abs(int i) => Math.Abs(i);
 	public static float Min(float a, float b) => a < b ? a : b;
 	public static int Min(int a, int b) => a < b ? a : b;
-	public static float Min(params float[] v) => v.Length == 0 ? 0 : v.Min();
 	public static float Max(float a, float b) => a > b ? a : b;
 	public static int Max(int a, int b) => a > b ? a : b;
 	public static float Max(params float[] v) => v.Length == 0 ? 0 : v.Max();
 	public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-	public static float Exp(float p) => (float)Math.Exp(p);
-	public static float Log(float f) => (float)Math.Log(f);
 	public static float Floor(float f) => (float)Math.Floor(f);
-	public static float Ceil(float f) => (float)Math.Ceiling(f);
-	public static float Round(float f) => (float)Math.Round(f);
-	public static int FloorToInt(float f) => (int)Math.Floor(f);
-	public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 	public static int RoundToInt(float f) => (int)Math.Round(f);
-	public static float Sign(float f) => f >= 0 ? 1 : -1;
 	public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-	public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 	public static float Clamp01(float v) => Clamp(v, 0, 1);
 	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-	public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
-	public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
-	public static float MoveTowards(float current, float target, float maxDelta) => Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 	public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
-	public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360); return d > 180 ? d - 360 : d; }
-	public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
 	public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) => SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
 	public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
 	{

@@ -46,9 +46,4 @@ public struct Matrix4x4
 			return m;
 		}
 	}
-	public static Matrix4x4 Perspective(float fov, float aspect, float near, float far)
-	{
-		float f = 1 / Mathf.Tan(fov * Mathf.Deg2Rad / 2);
-		return new() { m00 = f / aspect, m11 = f, m22 = (far + near) / (near - far), m23 = 2 * far * near / (near - far), m32 = -1 };
-	}
 }

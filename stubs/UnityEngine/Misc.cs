@@ -8,12 +8,11 @@ namespace UnityEngine;
 
 public static class Time
 {
-	internal static double now, level, real;
-	public static float timeScale = 1, fixedDeltaTime = 0.02f;
+	internal static double now, level;
+	public static float timeScale = 1;
 	public static float deltaTime => 0.02f * timeScale;
 	public static float time => (float)now;
 	public static float timeSinceLevelLoad => (float)level;
-	public static float realtimeSinceStartup => (float)real;
 	public static int frameCount { get; internal set; }
 }
 
@@ -22,16 +21,13 @@ public static class Screen
 	public static int width => 1024;
 	public static int height => 768;
 	public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-	public static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
+	public static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true;
 }
 
 public static class Application
 {
 	public static RuntimePlatform platform => Host.platform;
-	public static int loadedLevel { get; internal set; }
-	public static bool isPlaying => true;
 	public static void LoadLevel(int level) => Host.pending = level;
-	public static void Quit() { }
 }
 
 public static class Physics
@@ -65,28 +61,20 @@ public static class PlayerPrefs
 	}
 	static void Set(string key, object v) { d[key] = v; Save(); }
 	public static void Save() { if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(d, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping })); }
-	public static int GetInt(string key, int def = 0) => d.GetValueOrDefault(key) is int i ? i : def;
-	public static float GetFloat(string key, float def = 0) => d.GetValueOrDefault(key) switch { float f => f, int i => i, _ => def };
-	public static string GetString(string key, string def = "") => d.GetValueOrDefault(key) as string ?? def;
+	public static int GetInt(string key) => d.GetValueOrDefault(key) is int i ? i : 0;
+	public static string GetString(string key) => d.GetValueOrDefault(key) as string ?? "";
 	public static void SetInt(string key, int v) => Set(key, v);
-	public static void SetFloat(string key, float v) => Set(key, v);
 	public static void SetString(string key, string v) => Set(key, v);
-	public static bool HasKey(string key) => d.ContainsKey(key);
-	public static void DeleteKey(string key) { d.Remove(key); Save(); }
-	public static void DeleteAll() { d.Clear(); Save(); }
 }
 
 public static class Debug
 {
 	public static void Log(object message) => Host.Log?.Invoke(message + "");
-	public static void LogWarning(object message) => Host.Log?.Invoke("warning: " + message);
 	public static void LogError(object message) => Host.Log?.Invoke("error: " + message);
-	public static void LogException(Exception e) => LogError(e);
 }
 
 public class UnityException : Exception
 {
-	public UnityException() { }
 	public UnityException(string message) : base(message) { }
 }
 
@@ -101,5 +89,3 @@ public sealed class RequireComponent : Attribute
 
 public sealed class HideInInspector : Attribute { }
 public sealed class SerializeField : Attribute { }
-public sealed class ExecuteInEditMode : Attribute { }
-public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }

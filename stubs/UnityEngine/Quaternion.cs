@@ -17,12 +17,9 @@ public struct Quaternion
 		Vector3 u = new(q.x, q.y, q.z), t = 2 * Vector3.Cross(u, v);
 		return v + q.w * t + Vector3.Cross(u, t);
 	}
-	public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-	public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 	public override bool Equals(object o) => o is Quaternion q && (x, y, z, w).Equals((q.x, q.y, q.z, q.w));
 	public override int GetHashCode() => (x, y, z, w).GetHashCode();
 	public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-	public static float Angle(Quaternion a, Quaternion b) => Acos(Min(Abs(Dot(a, b)), 1)) * 2 * Rad2Deg;
 	public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 	public static Quaternion AngleAxis(float angle, Vector3 axis)
 	{
@@ -63,19 +60,6 @@ public struct Quaternion
 		t = Clamp01(t);
 		float s = Dot(a, b) < 0 ? -1 : 1, x = a.x + (s * b.x - a.x) * t, y = a.y + (s * b.y - a.y) * t, z = a.z + (s * b.z - a.z) * t, w = a.w + (s * b.w - a.w) * t, m = Sqrt(x * x + y * y + z * z + w * w);
 		return new(x / m, y / m, z / m, w / m);
-	}
-	public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Clamp01(t));
-	static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-	{
-		Quaternion d = Inverse(a) * b;
-		float s = d.w < 0 ? -1 : 1;
-		Vector3 v = new Vector3(d.x, d.y, d.z) * s;
-		return a * AngleAxis(2 * Atan2(v.magnitude, s * d.w) * Rad2Deg * t, v);
-	}
-	public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-	{
-		float angle = Angle(from, to);
-		return angle == 0 ? to : SlerpUnclamped(from, to, Min(1, maxDegreesDelta / angle));
 	}
 	public override string ToString() => FormattableString.Invariant($"({x:F1}, {y:F1}, {z:F1}, {w:F1})");
 }

@@ -19,17 +19,4 @@ public static class Random
 			return new(r * Cos(t), r * Sin(t), z);
 		}
 	}
-	public static Vector3 insideUnitSphere => onUnitSphere * Pow(value, 1f / 3);
-	public static Vector2 insideUnitCircle
-	{
-		get { float t = Range(0, 2 * PI), r = Sqrt(value); return new(r * Cos(t), r * Sin(t)); }
-	}
-	public static Quaternion rotation
-	{
-		get
-		{
-			float u = value, a = Range(0, 2 * PI), b = Range(0, 2 * PI), p = Sqrt(1 - u), q = Sqrt(u);
-			return new(p * Sin(a), p * Cos(a), q * Sin(b), q * Cos(b));
-		}
-	}
 }

@@ -1,12 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): Transform, local position/rotation/scale in a hierarchy.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
 	Vector3 lp, ls = Vector3.one;
 	Quaternion lr = Quaternion.identity;
@@ -17,7 +15,6 @@ public class Transform : Component, IEnumerable
 	public Vector3 localPosition { get => lp; set => lp = value; }
 	public Quaternion localRotation { get => lr; set => lr = value; }
 	public Vector3 localScale { get => ls; set => ls = value; }
-	public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 	public Vector3 position { get => par ? par.TransformPoint(lp) : lp; set => lp = par ? par.InverseTransformPoint(value) : value; }
 	public Quaternion rotation { get => par ? par.rotation * lr : lr; set => lr = par ? Quaternion.Inverse(par.rotation) * value : value; }
 	public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
@@ -52,28 +49,15 @@ public class Transform : Component, IEnumerable
 		foreach (string n in path.Split('/')) if ((t = t.kids.Find(k => k.name == n)) == null) break;
 		return t;
 	}
-	public void DetachChildren() { foreach (Transform k in kids.ToList()) k.parent = null; }
-	public IEnumerator GetEnumerator() => kids.ToList().GetEnumerator();
 
 	public Vector3 TransformPoint(Vector3 p) { p = lp + lr * Vector3.Scale(ls, p); return par ? par.TransformPoint(p) : p; }
 	public Vector3 InverseTransformPoint(Vector3 p) => Div(Quaternion.Inverse(lr) * ((par ? par.InverseTransformPoint(p) : p) - lp), ls);
 	public Vector3 TransformDirection(Vector3 d) => rotation * d;
-	public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 	static Vector3 Div(Vector3 a, Vector3 b) => new(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
 	public void Rotate(Vector3 eulers) => lr *= Quaternion.Euler(eulers);
 	public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-	public void Rotate(Vector3 axis, float angle) => lr *= Quaternion.AngleAxis(angle, axis);
 	public void Translate(Vector3 v) => position += TransformDirection(v);
 	public void RotateAround(Vector3 axis, float angle) => rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-	public void RotateAround(Vector3 point, Vector3 axis, float angle)
-	{
-		Quaternion q = Quaternion.AngleAxis(angle, axis);
-		position = point + q * (position - point);
-		rotation = q * rotation;
-	}
 	public void LookAt(Vector3 p, Vector3 up) { if (p != position) rotation = Quaternion.LookRotation(p - position, up); }
-	public void LookAt(Vector3 p) => LookAt(p, Vector3.up);
-	public void LookAt(Transform t, Vector3 up) => LookAt(t.position, up);
-	public void LookAt(Transform t) => LookAt(t.position, Vector3.up);
 }

@@ -7,15 +7,11 @@ public struct Vector3
 {
 	public float x, y, z;
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public Vector3(float x, float y) : this(x, y, 0) { }
 	public static Vector3 zero => new(0, 0, 0);
 	public static Vector3 one => new(1, 1, 1);
 	public static Vector3 forward => new(0, 0, 1);
-	public static Vector3 back => new(0, 0, -1);
 	public static Vector3 up => new(0, 1, 0);
-	public static Vector3 down => new(0, -1, 0);
 	public static Vector3 right => new(1, 0, 0);
-	public static Vector3 left => new(-1, 0, 0);
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public float magnitude => Mathf.Sqrt(sqrMagnitude);
 	public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -33,12 +29,8 @@ public struct Vector3
 	public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 	public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
-	public static Vector3 ClampMagnitude(Vector3 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
-	public static Vector3 Project(Vector3 v, Vector3 n) { float s = n.sqrMagnitude; return s < Mathf.Epsilon ? zero : n * (Dot(v, n) / s); }
 	public static float Angle(Vector3 a, Vector3 b) { float d = Mathf.Sqrt(a.sqrMagnitude * b.sqrMagnitude); return d < 1e-15f ? 0 : Mathf.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg; }
-	public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta) { Vector3 d = target - current; float m = d.magnitude; return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta; }
 	public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 velocity, float smoothTime)
 	{
 		float dt = Time.deltaTime, omega = 2 / Mathf.Max(0.0001f, smoothTime), x = omega * dt, exp = 1 / (1 + x + 0.48f * x * x + 0.235f * x * x * x);
