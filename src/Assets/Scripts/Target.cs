@@ -69,7 +69,6 @@ public class Target : MonoBehaviour {
 		if (ship && ship.controller) {
 			ship.controller.IncPoints(points);
 		}
-		World.sharedWorld.NeedUpdate();
 		Destroy(gameObject);
 	}
 }
