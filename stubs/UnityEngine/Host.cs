@@ -11,7 +11,7 @@ public static class Host
 {
 	internal class Inv { public MonoBehaviour b; public string m; public double t; public float r; }
 	internal static List<GameObject> objects = new();
-	internal static List<(Object o, double t)> destroys = new();
+	internal static List<Object> destroys = new();
 	internal static List<Coroutine> routines = new();
 	internal static List<Inv> invokes = new();
 	internal static HashSet<KeyCode> held = new(), down = new(), up = new(), pressed = new(), released = new();
@@ -128,13 +128,12 @@ public static class Host
 
 	static void Destroys()
 	{
-		for (var due = Due(); due.Count > 0; due = Due()) foreach (var d in due) Kill(d.o);
-	}
-	static List<(Object o, double t)> Due()
-	{
-		var due = destroys.FindAll(d => d.t <= Time.now + 1e-5);
-		destroys.RemoveAll(d => d.t <= Time.now + 1e-5);
-		return due;
+		while (destroys.Count > 0)
+		{
+			List<Object> due = destroys;
+			destroys = new();
+			due.ForEach(Kill);
+		}
 	}
 
 	static void Kill(Object o)

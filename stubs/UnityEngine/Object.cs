@@ -20,7 +20,7 @@ public class Object
 	public override int GetHashCode() => id;
 	public override string ToString() => name + " (" + GetType() + ")";
 
-	public static void Destroy(Object o) { if (o) Host.destroys.Add((o, Time.now)); }
+	public static void Destroy(Object o) { if (o) Host.destroys.Add(o); }
 	public static void DontDestroyOnLoad(Object o) { if (o is Component c) o = c.gameObject; if (o is GameObject g) g.transform.root.gameObject.keep = true; }
 	public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
 	public static Object[] FindObjectsOfType(Type t) => Host.Scene().Where(g => g.active).SelectMany(g => g.comps.Prepend<Object>(g)).Where(t.IsInstanceOfType).ToArray();
