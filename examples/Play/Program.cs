@@ -7,6 +7,8 @@ using UnityEngine;
 public static class Program
 {
 	static string F(float f) => f.ToString("0.0", CultureInfo.InvariantCulture);
+	static float N(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+	static Touch T(string[] a, TouchPhase phase) => new Touch { position = new Vector2(N(a[1]), N(a[2])), deltaPosition = phase == TouchPhase.Moved ? new Vector2(N(a[3]), N(a[4])) : default, phase = phase };
 
 	static void Status()
 	{
@@ -51,7 +53,10 @@ public static class Program
 				{
 					case "wait":
 						for (int n = int.Parse(arg); n > 0; n--)
+						{
 							Host.Frame();
+							Host.touches.RemoveAll(t => t.phase == TouchPhase.Moved); // a moved touch lasts one frame
+						}
 						break;
 					case "press":
 					case "release":
@@ -66,7 +71,17 @@ public static class Program
 						Host.Click(arg);
 						break;
 					case "tilt":
-						Host.acceleration = new Vector3(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture), float.Parse(a[3], CultureInfo.InvariantCulture));
+						Host.acceleration = new Vector3(N(a[1]), N(a[2]), N(a[3]));
+						break;
+					case "touch": // held still at X Y (Unity's touch position: from the bottom left) until untouch
+						Host.touches.RemoveAll(t => t.phase == TouchPhase.Stationary);
+						Host.touches.Add(T(a, TouchPhase.Stationary));
+						break;
+					case "untouch":
+						Host.touches.RemoveAll(t => t.phase == TouchPhase.Stationary);
+						break;
+					case "swipe": // a touch at X Y moved by DX DY, for the next frame
+						Host.touches.Add(T(a, TouchPhase.Moved));
 						break;
 					case "platform":
 						Host.platform = Enum.Parse<RuntimePlatform>(arg);

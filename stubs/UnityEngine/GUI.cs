@@ -15,7 +15,7 @@ public static class GUI
 	public static GUISkin skin;
 	public static bool enabled = true;
 
-	static void Draw(string kind, string what) { if (what != null) Host.drawn.Add(kind + " " + what); }
+	internal static void Draw(string kind, string what) { if (what != null) Host.drawn.Add(kind + " " + what); }
 	static string N(Texture t) => t ? t.name : null;
 	static bool Press(string s) { Draw("button", s); return enabled && s != null && Host.clicks.Remove(s); }
 
@@ -36,7 +36,7 @@ public static class GUILayout
 
 	public static void BeginArea(Rect r) { }
 	public static void EndArea() { }
-	public static Vector2 BeginScrollView(Vector2 position) => position;
+	public static Vector2 BeginScrollView(Vector2 position) { GUI.Draw("scroll", position.ToString()); return position; }
 	public static void EndScrollView() { }
 	public static void BeginHorizontal() { }
 	public static void EndHorizontal() { }
