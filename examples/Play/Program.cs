@@ -6,7 +6,8 @@ using UnityEngine;
 
 public static class Program
 {
-	static string F(float f) => f.ToString("0.0", CultureInfo.InvariantCulture);
+	static string F(float f) => (MathF.Round(f, 1) + 0f).ToString("0.0", CultureInfo.InvariantCulture); // + 0f: no "-0.0"
+	static string V(Vector3 v) => $"{F(v.x)} {F(v.y)} {F(v.z)}";
 	static float N(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 	static Touch T(string[] a, TouchPhase phase) => new Touch { position = new Vector2(N(a[1]), N(a[2])), deltaPosition = phase == TouchPhase.Moved ? new Vector2(N(a[3]), N(a[4])) : default, phase = phase };
 
@@ -25,12 +26,20 @@ public static class Program
 			Console.WriteLine("no ship");
 		else
 		{
-			Vector3 v = p.position;
-			Console.WriteLine($"ship {p.title} position {F(v.x)} {F(v.y)} {F(v.z)} heading {F(p.transform.eulerAngles.y)} speed {F(p.GetVelocity().magnitude)} damage {F(p.damage)} life {F(p.life)} cannon {p.levelCannon} armor {p.levelArmor} sail {p.levelSail}");
+			Console.WriteLine($"ship {p.title} position {V(p.position)} heading {F(p.transform.eulerAngles.y)} speed {F(p.GetVelocity().magnitude)} damage {F(p.damage)} life {F(p.life)} cannon {p.levelCannon} armor {p.levelArmor} sail {p.levelSail}");
 			Console.WriteLine("hold" + string.Concat(Enum.GetValues<Good>().Select(g => $" {g} {c.hold.goods[(int)g]}")));
 		}
 		foreach (Quest q in c.GetComponentsInChildren<Quest>())
 			Console.WriteLine($"quest {q.title}: {q.state} {q.acceptation}");
+		foreach (Target t in World.sharedWorld.targets)
+			if (t && t != p)
+				Console.WriteLine($"target {t.name} position {V(t.position)} damage {F(t.damage)} life {F(t.life)}");
+		foreach (Crate k in UnityEngine.Object.FindObjectsOfType(typeof(Crate)))
+			Console.WriteLine($"crate {k.good} {k.count} position {V(k.transform.position)}");
+		Camera cam = Camera.main;
+		Console.WriteLine($"camera position {V(cam.transform.position)} look {V(cam.GetComponent<CameraOperator>().look)} time scale {Time.timeScale.ToString(CultureInfo.InvariantCulture)}");
+		foreach (AudioSource m in Game.sharedGame.GetComponents<AudioSource>())
+			Console.WriteLine($"music {m.clip.name} volume {F(m.volume)}");
 	}
 
 	public static void Main(string[] args)
