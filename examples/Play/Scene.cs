@@ -138,9 +138,15 @@ public static class Scene
 		});
 		MakeQuest("Quests/Pirates", q =>
 		{
-			q.title = "Pirate Hunt"; q.points = 1000; q.task = "Hunt the pirates east of the crate, then come back to port";
+			q.title = "Pirate Hunt"; q.points = 1000; q.nextQuest = "Quests/Patrol"; q.task = "Pirates lurk east of the crate: sail out, then come back to port for the bounty";
 			q.completeMessage = "The governor pays the bounty."; q.failMessage = "Your ship went down. The pirates rule these waters, for now...";
 			q.failMusic = new AudioClip { name = "Defeat" };
+		});
+		MakeQuest("Quests/Patrol", q =>
+		{
+			q.title = "Patrol"; q.points = 500; q.task = "Sail out of port, then come back";
+			q.description = "The governor asks you to patrol the waters off Port Royal. A free captain may refuse.";
+			q.completeMessage = "The waters are quiet. The governor thanks you.";
 		});
 
 		states = new[] {
@@ -220,5 +226,6 @@ public static class Scene
 		// A crate placed in the scene is only harvestable once its collider exists, which Crate makes in Throw -> deepAction:
 		// so it is set afloat with its own Throw (it drops into the water and floats)
 		C<Crate>(O("Crate", null, new Vector3(0, 0, 70)), c => { c.good = Good.Carcass; c.count = 5; }).Throw(Vector3.zero);
+		C<Crate>(O("Crate", null, new Vector3(-20, 0, 100)), c => { c.good = Good.Bomb; c.count = 3; }).Throw(Vector3.zero);
 	}
 }
