@@ -122,6 +122,13 @@ public class SailingTests : Session
 		float life = ship.GetLifeProgress();
 		Assert.Equal(life, controller.GetComponentInChildren<SailGui>().lifeBar.progress);
 		Assert.Contains(Object.FindObjectsOfType(typeof(Transform)), t => t.name == "Lifebar(Clone)" && ((Transform)t).localScale.x == life);
+		// A target behind the camera, to its right: its marker stands at the right edge of the GUI camera's view
+		Transform cam = Camera.main.transform;
+		fort.transform.position = cam.position + cam.rotation * new Vector3(12, 0, -10);
+		Wait(1);
+		Cursor cursor = (Cursor)Object.FindObjectOfType(typeof(Cursor));
+		Transform marker = cursor.transform.GetChild(2 * cursor.targets.IndexOf(fort));
+		Assert.True(marker.gameObject.active && marker.position.x > 7 && Mathf.Abs(marker.position.y) < 1);
 		Aim(fort, 25);
 		Hold(KeyCode.Space, 1);
 		Assert.True(oper.bounce.z < -1);

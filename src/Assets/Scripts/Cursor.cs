@@ -57,7 +57,7 @@ public class Cursor : MonoBehaviour {
 	private Vector3 trunkViewport(Vector3 point) {
 
 		if(point.z < 0) {
-			point = -point;
+			point = viewportCenter * 2 - point;
 		}
 
 		Vector3 ve = point - viewportCenter;
