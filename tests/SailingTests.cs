@@ -122,9 +122,9 @@ public class SailingTests : Session
 		float life = ship.GetLifeProgress();
 		Assert.Equal(life, controller.GetComponentInChildren<SailGui>().lifeBar.progress);
 		Assert.Contains(Object.FindObjectsOfType(typeof(Transform)), t => t.name == "Lifebar(Clone)" && ((Transform)t).localScale.x == life);
-		// A target behind the camera, to its right: its marker stands at the right edge of the GUI camera's view
+		// A target behind the camera, a little to its right: a marker, not a life bar, at the right edge of the GUI camera's view
 		Transform cam = Camera.main.transform;
-		fort.transform.position = cam.position + cam.rotation * new Vector3(12, 0, -10);
+		fort.transform.position = cam.position + cam.rotation * new Vector3(3, 0, -10);
 		Wait(1);
 		Cursor cursor = (Cursor)Object.FindObjectOfType(typeof(Cursor));
 		Transform marker = cursor.transform.GetChild(2 * cursor.targets.IndexOf(fort));

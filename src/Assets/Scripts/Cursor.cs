@@ -98,7 +98,7 @@ public class Cursor : MonoBehaviour {
 
 				Vector3 viewPosition = mainCamera.WorldToViewportPoint(targets[index].position);
 
-				if(viewPosition.x > 0 && viewPosition.x < 1 && viewPosition.y > 0 && viewPosition.y < 1) {
+				if(viewPosition.z > 0 && viewPosition.x > 0 && viewPosition.x < 1 && viewPosition.y > 0 && viewPosition.y < 1) {
 					markers[index].gameObject.SetActiveRecursively(false);
 					lifebars[index].gameObject.SetActiveRecursively(true);
 
