@@ -126,7 +126,7 @@ public class SailingTests : Session
 		Transform cam = Camera.main.transform;
 		fort.transform.position = cam.position + cam.rotation * new Vector3(3, 0, -10);
 		Wait(1);
-		Cursor cursor = (Cursor)Object.FindObjectOfType(typeof(Cursor));
+		Cursor cursor = Find<Cursor>("Cursor");
 		Transform marker = cursor.transform.GetChild(2 * cursor.targets.IndexOf(fort));
 		Assert.True(marker.gameObject.active && marker.position.x > 7 && Mathf.Abs(marker.position.y) < 1);
 		Aim(fort, 25);
