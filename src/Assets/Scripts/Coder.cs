@@ -3,23 +3,23 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Coder2
+public class Coder
 {
 	private readonly Hashtable hash;
 	
-	public Coder2()
+	public Coder()
 	{
 		hash = new Hashtable();
 	}
 	
-	public Coder2(Hashtable hash)
+	public Coder(Hashtable hash)
 	{
 		this.hash = hash;
 	}
 	
-	public static Coder2 Save(GameObject obj)
+	public static Coder Save(GameObject obj)
 	{
-		Coder2 coder = new Coder2();
+		Coder coder = new Coder();
 		coder.Encode("name", obj.gameObject.name);
 		coder.Encode("position", obj.transform.position);
 		coder.Encode("rotation", obj.transform.rotation);
@@ -27,7 +27,7 @@ public class Coder2
 		return coder;
 	}
 	
-	public static void SaveChildren(GameObject obj, Coder2 coder)
+	public static void SaveChildren(GameObject obj, Coder coder)
 	{
 		List<Hashtable> children = new List<Hashtable>();
 		foreach (ResourceRef child in obj.GetComponentsInChildren<ResourceRef>())
@@ -45,22 +45,22 @@ public class Coder2
 	
 	public static void Load(GameObject obj, string data)
 	{
-		Coder2 coder = new Coder2((Hashtable) MiniJSON.JsonDecode(data));
+		Coder coder = new Coder((Hashtable) MiniJSON.JsonDecode(data));
 		obj.name = coder.DecodeString("name");
 		obj.transform.position = coder.DecodeVector3("position");
 		obj.transform.rotation = coder.DecodeQuaternion("rotation");
 		obj.SendMessage("OnDecode", coder, SendMessageOptions.DontRequireReceiver);
 		foreach (Hashtable hash in coder.DecodeArray<Hashtable>("children", new Hashtable[0]))
 		{
-			Coder2 child = new Coder2(hash);
+			Coder child = new Coder(hash);
 			GameObject childObj = child.Decode();
 			childObj.transform.parent = obj.transform;
 		}
 	}
 
-	public static Coder2 Encode(ResourceRef res)
+	public static Coder Encode(ResourceRef res)
 	{
-		Coder2 coder = Save(res.gameObject);
+		Coder coder = Save(res.gameObject);
 		coder.Encode("resource-path", res.path);
 		return coder;
 	}
@@ -88,7 +88,7 @@ public class Coder2
 
 		foreach (Hashtable hash in DecodeArray<Hashtable>("children", new Hashtable[0]))
 		{
-			Coder2 child = new Coder2(hash);
+			Coder child = new Coder(hash);
 			GameObject childObj = child.Decode();
 			childObj.transform.parent = obj.transform;
 		}
@@ -116,7 +116,7 @@ public class Coder2
 		hash[key] = value;
 	}
 	
-	public void Encode(string key, Coder2 coder)
+	public void Encode(string key, Coder coder)
 	{
 		hash[key] = coder.hash;
 	}
@@ -196,12 +196,12 @@ public class Coder2
 		}
 	}
 	
-	public Coder2 DecodeCoder(string key)
+	public Coder DecodeCoder(string key)
 	{
 		object obj = hash[key];
 		if (obj != null)
 		{
-			return new Coder2((Hashtable) obj);
+			return new Coder((Hashtable) obj);
 		}
 		return null;
 		

@@ -109,7 +109,7 @@ public class Controller : MonoBehaviour {
   
     //-----------------------------------
   
-    public void OnEncode(Coder2 coder) {
+    public void OnEncode(Coder coder) {
         coder.Encode("level", level);
         coder.Encode("points", points);
         coder.Encode("skillPoints", skillPoints);
@@ -117,10 +117,10 @@ public class Controller : MonoBehaviour {
         coder.Encode("money", moneys);
         coder.Encode("crushTargetCount", crushTargetCount);
         coder.Encode("difficult", difficult);
-        Coder2.SaveChildren(gameObject, coder);
+        Coder.SaveChildren(gameObject, coder);
     }
 
-    public void OnDecode(Coder2 coder) {
+    public void OnDecode(Coder coder) {
         level = coder.DecodeInt("level");
         points = coder.DecodeInt("points");
         skillPoints = coder.DecodeInt("skillPoints");
@@ -133,7 +133,7 @@ public class Controller : MonoBehaviour {
     public void Save() {
         print("save");
         if (ship != null) {
-            Coder2 coder = Coder2.Save(gameObject);
+            Coder coder = Coder.Save(gameObject);
             string data = MiniJSON.JsonEncode(coder.Hash);
             Game.SetSlotData(Game.sharedGame.slot, data);
 
@@ -150,7 +150,7 @@ public class Controller : MonoBehaviour {
     public void Load() {
         string data = Game.GetSlotData(Game.sharedGame.slot);
         if (!string.IsNullOrEmpty(data)) {
-            Coder2.Load(gameObject, data);
+            Coder.Load(gameObject, data);
         }
         Resources.UnloadUnusedAssets();
     }

@@ -26,11 +26,11 @@ public class Hold : MonoBehaviour {
 		return false;
 	}
 
-	public void OnEncode (Coder2 coder) {
+	public void OnEncode (Coder coder) {
 		coder.EncodeArray("goods", goods);
 	}
 
-	public void OnDecode (Coder2 coder) {
+	public void OnDecode (Coder coder) {
 		goods = GoodHelper.ConvertGoods(coder.DecodeArray("goods", goods));
 	}
 }

@@ -56,12 +56,12 @@ public class Quest : MonoBehaviour {
 		}
 	}
 
-	public void OnEncode(Coder2 coder) {
+	public void OnEncode(Coder coder) {
 		coder.Encode("state", (int)state);
 		coder.Encode("acceptation", (int)acceptation);
 	}
 
-	public void OnDecode(Coder2 coder) {
+	public void OnDecode(Coder coder) {
 		state = (State)coder.DecodeInt("state");
 		acceptation = (AcceptationState)coder.DecodeInt("acceptation");
 	}

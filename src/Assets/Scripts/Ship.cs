@@ -162,14 +162,14 @@ public class Ship : Target {
 		}
 	}
 
-	public void OnEncode (Coder2 coder) {
+	public void OnEncode (Coder coder) {
 		coder.Encode("damage", damage);
 		coder.Encode("levelCannon", levelCannon);
 		coder.Encode("levelArmor", levelArmor);
 		coder.Encode("levelSail", levelSail);
 	}
 
-	public void OnDecode (Coder2 coder) {
+	public void OnDecode (Coder coder) {
 		damage = coder.DecodeFloat("damage");
 		levelCannon = coder.DecodeInt("levelCannon");
 		levelArmor = coder.DecodeInt("levelArmor");
