@@ -22,7 +22,7 @@ public class Wave : MonoBehaviour {
 	}
 
 	void createWaves () {
-		createMeshObject2();		
+		createMeshObject();		
 	}
 
 	protected void MissileHit(Missile missile) {
@@ -141,7 +141,7 @@ public class Wave : MonoBehaviour {
 		mesh.vertices = vertices;
 	}
 
-	void createMeshObject2 () {
+	void createMeshObject () {
 		MeshFilter source = gameObject.GetComponent<MeshFilter>();
 		if (source) {
 			Mesh sourceMesh = source.sharedMesh;
