@@ -13,7 +13,7 @@ public static class Ballistics {
 		return speed;
 	}
 
-	public static Vector3 Velocity2(Vector3 source, Vector3 target, float speed) {
+	public static Vector3 GetVelocity(Vector3 source, Vector3 target, float speed) {
 		Vector3 xz = target - source; xz.y = 0;
 		
 		float time = xz.magnitude / speed;

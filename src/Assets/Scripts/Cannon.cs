@@ -20,7 +20,7 @@ public class Cannon : MonoBehaviour {
 		if (!myTransform) {
 			myTransform = transform;
 		}
-		Vector3 v = Ballistics.Velocity2(myTransform.position, point, speed);
+		Vector3 v = Ballistics.GetVelocity(myTransform.position, point, speed);
 		myTransform.rotation = Quaternion.LookRotation(v);
 		Missile missile = (Missile)Instantiate(source, myTransform.position, Quaternion.identity);
 		missile.velocity = v;
