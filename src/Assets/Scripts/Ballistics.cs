@@ -9,8 +9,7 @@ public static class Ballistics {
 
 	public static float GetSpeed(float distance, float angleDeg) {
 		float sin = Mathf.Sin( 2*angleDeg*Mathf.Deg2Rad );
-		float speed = Mathf.Sqrt( distance * Physics.gravity.magnitude / (sin * 2) );
-		return speed;
+		return Mathf.Sqrt( distance * Physics.gravity.magnitude / (sin * 2) );
 	}
 
 	public static Vector3 GetVelocity(Vector3 source, Vector3 target, float speed) {
@@ -25,10 +24,7 @@ public static class Ballistics {
 	}
 
 	public static Vector3 GetCollision(Vector3 tar, Vector3 vel, Vector3 source, float speed) {
-		var p1 = source;//bomb
-		var p2 = tar;//target
-		
-		var a = p2 - p1;
+		var a = tar - source;
 		
 		var A = -speed * speed + vel.x * vel.x + vel.z * vel.z;
 		var B = 2 * a.x * vel.x + 2 * a.z * vel.z;

@@ -46,8 +46,7 @@ public class ControllerSail : GuiControllerState {
 	}
 
 	private void ShipHited() {
-		Vector3 r = UnityEngine.Random.onUnitSphere;
-		oper.bounce = r;
+		oper.bounce = UnityEngine.Random.onUnitSphere;
 	}
 
 	private void ShipFired(Vector3 point) {

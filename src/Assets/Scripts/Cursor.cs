@@ -117,9 +117,7 @@ public class Cursor : MonoBehaviour {
 					markers[index].gameObject.SetActiveRecursively(true);
 					lifebars[index].gameObject.SetActiveRecursively(false);
 
-					Vector3 tell = trunkViewport(viewPosition);
-					
-					Vector3 guiPosition = guiCamera.ViewportToWorldPoint(tell);
+					Vector3 guiPosition = guiCamera.ViewportToWorldPoint(trunkViewport(viewPosition));
 					
 					Vector3 dir = guiPosition - guiCameraCenter;
 					

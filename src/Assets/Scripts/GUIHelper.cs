@@ -9,8 +9,7 @@ public static class GUIHelper
 	
 	public static Rect Inset(this Rect rect, float left, float top, float right, float bottom)
 	{
-		Rect r = new Rect(rect.x + left, rect.y + top, rect.width - left - right, rect.height - top - bottom);
-		return r;
+		return new Rect(rect.x + left, rect.y + top, rect.width - left - right, rect.height - top - bottom);
 	}
 	
 	public static Rect Resize(this Rect rect, float anchorX, float anchorY, float width, float height)

@@ -12,12 +12,10 @@ public class Circle : MonoBehaviour {
 	public float width = 3;
 
 	void createMeshObject () {
-		GameObject circle = gameObject;
-
-		meshFilter = circle.AddComponent<MeshFilter>();
+		meshFilter = gameObject.AddComponent<MeshFilter>();
 		mesh = meshFilter.mesh;
 
-		meshRenderer = circle.AddComponent<MeshRenderer>();
+		meshRenderer = gameObject.AddComponent<MeshRenderer>();
 		meshRenderer.sharedMaterial = material;
 
 		List<Vector3> vertices = new List<Vector3>(50);
