@@ -61,7 +61,7 @@ public class ControllerBuy : GuiControllerState {
                 }
             } else if (selectedShip.requiredLevel > controller.level) {
                 GUI.DrawTexture(bounds, textureQuest);
-                string message = string.Format("You can not control this ship, yet...");
+                string message = "You can not control this ship, yet...";
                 GUI.Label(new Rect(100, 100, bounds.xMax - 200, bounds.yMax - 350), message, "LabelTitle");
                 float size = 200;
                 if (GUI.Button(new Rect((bounds.xMax - size) / 2, bounds.yMax - size, size, size), textureYes)) {
@@ -100,8 +100,7 @@ public class ControllerBuy : GuiControllerState {
 
     private void setCurrentShip(int value) {
         currentShip = value;
-        ShipFake selectedShip = ships[currentShip];
-        Transform selectedTransform = selectedShip.transform;
+        Transform selectedTransform = ships[currentShip].transform;
         oper.point = selectedTransform.position + selectedTransform.forward * 5 - selectedTransform.right * 3 + new Vector3(0, 2, 0);
         oper.look = selectedTransform.position - selectedTransform.right * 2 + Vector3.up;
     }
