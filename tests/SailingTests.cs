@@ -68,7 +68,7 @@ public class SailingTests : Session
 		Wait(100);
 		Assert.False(kamikaze);
 		Assert.Equal(power, ship.damage);
-		pirate.position = ship.position + ship.transform.forward * 50;
+		pirate.position = ship.position + ship.transform.forward * 25;
 		Wait(2);
 		Assert.Equal(pirate.cannonCount, Object.FindObjectsOfType(typeof(Kernel)).Count(k => ((Kernel)k).sender == pirate.gameObject));
 	}
@@ -225,6 +225,13 @@ public class SailingTests : Session
 	public void CannonsFireOnlyInRangeAndAfterReload()
 	{
 		NewGame();
+		// A ball shot at the cannons' angle with their ball speed comes down at the ball range
+		float angle = Cannon.CANNON_ANGLE * Mathf.Deg2Rad;
+		Missile ball = Drop(new Vector3(60, -1, -60));
+		ball.velocity = new Vector3(0, Mathf.Sin(angle), Mathf.Cos(angle)) * ship.ballSpeed;
+		float z = 0;
+		while (ball) { z = ball.position.z; Wait(1); }
+		Assert.InRange(z + 60, ship.GetBallRange() - 2, ship.GetBallRange() + 2);
 		Aim(fort, ship.GetBallRange() + 5);
 		Hold(KeyCode.Space, 10);
 		Assert.Equal(0, Count("Kernel"));

@@ -4,12 +4,12 @@ public static class Ballistics {
 
 	public static float GetDistance(float angleDeg, float speed) {
 		float sin = Mathf.Sin( 2*angleDeg*Mathf.Deg2Rad );
-		return 2*speed*speed*sin/Physics.gravity.magnitude;
+		return speed*speed*sin/Physics.gravity.magnitude;
 	}
 
 	public static float GetSpeed(float distance, float angleDeg) {
 		float sin = Mathf.Sin( 2*angleDeg*Mathf.Deg2Rad );
-		return Mathf.Sqrt( distance * Physics.gravity.magnitude / (sin * 2) );
+		return Mathf.Sqrt( distance * Physics.gravity.magnitude / sin );
 	}
 
 	public static Vector3 GetVelocity(Vector3 source, Vector3 target, float speed) {
