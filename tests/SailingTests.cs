@@ -95,6 +95,11 @@ public class SailingTests : Session
 		Assert.All(garbage, g => Assert.True(g.isFloating));
 		Wait(800);
 		Assert.All(garbage, g => Assert.False(g));
+		// Points for two steps of this level at once raise one level, as the next step costs more
+		int step = Controller.GetLevelCost(level + 2) - Controller.GetLevelCost(level + 1);
+		controller.points = 0;
+		controller.IncPoints(2 * step);
+		Assert.Equal((level + 2, step), (controller.level, controller.points));
 	}
 
 	[Fact]

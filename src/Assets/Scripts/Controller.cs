@@ -53,6 +53,7 @@ public class Controller : MonoBehaviour {
         while (points >= nextLevelCost) {
             points -= nextLevelCost;
             level++;
+            nextLevelCost = GetLevelCost(level + 1) - GetLevelCost(level);
             skillPoints += 3;
             Game.sharedGame.PlayBonus();
             Instantiate(startExplosionSource, ship.position, Quaternion.identity);
