@@ -130,7 +130,7 @@ public class ScreenTests : Session
 	[Theory]
 	[InlineData(0.05f, 100, 0, "Your ship does not need repairs.", "Yes", 100, 0.05f)]
 	[InlineData(30f, 0, 0, "You have no money for repairs.", "Yes", 0, 30f)]
-	[InlineData(30f, 1000, 2, "Do you want to repair the ship for $ 76?", "Yes", 924, 0f)]
+	[InlineData(30f, 1000, 3, "Do you want to repair the ship for $ 70?", "Yes", 930, 0f)]
 	[InlineData(30f, 50, 0, "You want to repair the ship in part for $ 50?", "Yes", 0, 10f)]
 	[InlineData(30f, 1000, 0, "Do you want to repair the ship for $ 90?", "No", 1000, 30f)]
 	public void RepairPriceFollowsDamageSkillAndMoney(float damage, int money, int skill, string question, string answer, int moneyAfter, float damageAfter)

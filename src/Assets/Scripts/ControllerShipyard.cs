@@ -99,7 +99,7 @@ public class ControllerShipyard : GuiControllerState {
 
 		controller.moneys -= price;
 		
-		ship.Repair((price * 4 * ship.life) / ship.price);
+		ship.Repair((price * 4 * ship.life) / ship.price / Mathf.Pow(0.92f, controller.GetSkill(Skills.Repair)));
 
 		ShowMessage("Your ship repaired!", delegate() {
 			gui = normalGui;
