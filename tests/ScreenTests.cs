@@ -196,24 +196,24 @@ public class ScreenTests : Session
 	public void BuyShowsThePortsShipsAndSellsOne()
 	{
 		ToPort();
-		controller.moneys = 100000;
 		controller.skills[(int)Skills.Charisma] = 1;
 		Ship a = controller.port.ships[0].shipSource, b = controller.port.ships[1].shipSource;
 		int price = Mathf.RoundToInt(a.price * 0.95f);
+		controller.moneys = price;
 		controller.level = Mathf.Max(a.requiredLevel, b.requiredLevel);
 		Click("Shipyard");
 		Click("Buy");
 		Shows($"Price:\t {price:#,##0}$");
-		Assert.True(Drawn("label $ 100000") && Drawn("label " + a.title) && !Drawn("button Prev"));
+		Assert.True(Drawn($"label $ {price}") && Drawn("label " + a.title) && !Drawn("button Prev"));
 		Click("Next");
 		Shows("label " + b.title);
 		Click("Prev");
 		Click("Buy");
-		Shows($"label A you sure want to buy {a.title} for {a.price}$?");
+		Shows($"label A you sure want to buy {a.title} for {price}$?");
 		Click("Yes");
 		Assert.Equal("Shipyard", state);
 		Assert.Equal(a.title, ship.title);
-		Assert.Equal(100000 - price, controller.moneys);
+		Assert.Equal(0, controller.moneys);
 		Click("Buy");
 		Key(KeyCode.Escape);
 		Assert.Equal("Shipyard", state);

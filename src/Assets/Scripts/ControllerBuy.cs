@@ -55,7 +55,7 @@ public class ControllerBuy : GuiControllerState {
                     PlayTap();
                     exit();
                 }
-                if (controller.moneys >= visibleShip.price && GUI.Button(new Rect(bounds.xMax - textureSize * 2, bounds.yMax - textureSize, textureSize, textureSize), textureBuy)) {
+                if (controller.moneys >= controller.GetShipPrice(visibleShip) && GUI.Button(new Rect(bounds.xMax - textureSize * 2, bounds.yMax - textureSize, textureSize, textureSize), textureBuy)) {
                     selectedShip = visibleShip;
                     PlayTap();
                 }
@@ -70,7 +70,7 @@ public class ControllerBuy : GuiControllerState {
                 }
             } else if (!selectedShip.availableInFullGame || Game.IsFullVersion()) {
                 GUI.DrawTexture(bounds, textureQuest);
-                string message = string.Format("A you sure want to buy {0} for {1}$?", selectedShip.title, selectedShip.price);
+                string message = string.Format("A you sure want to buy {0} for {1}$?", selectedShip.title, controller.GetShipPrice(selectedShip));
                 GUI.Label(new Rect(100, 100, bounds.xMax - 200, bounds.yMax - 350), message, "LabelTitle");
                 float size = 200;
                 if (GUI.Button(new Rect(200, bounds.yMax - size, size, size), textureYes)) {
