@@ -144,6 +144,9 @@ public class ControllerQuest : GuiControllerState {
 				controller.Save();
 				
 				exit();
+				GUILayout.EndHorizontal();
+				GUILayout.EndScrollView();
+				GUILayout.EndArea();
 				return;
 			}
 
@@ -158,6 +161,9 @@ public class ControllerQuest : GuiControllerState {
 					quest.Cancel();
 
 					exit();
+					GUILayout.EndHorizontal();
+					GUILayout.EndScrollView();
+					GUILayout.EndArea();
 					return;
 				}
 
