@@ -289,6 +289,13 @@ public class SailingTests : Session
 		Assert.Equal(1, Count("Boom"));
 		Assert.Equal(1, Count("WaterExplosion"));
 		Assert.Equal(splashes + 1, Count("Splash"));
+		// Waves run round the whole waterline of an island with no floor, the edge of its last triangle too
+		Mesh island = Find<Wave>("Island").GetComponent<MeshFilter>().sharedMesh;
+		GameObject rock = new GameObject("Rock");
+		rock.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = island.vertices, normals = island.normals, triangles = [.. island.triangles[3..12], .. island.triangles[..3]] };
+		rock.AddComponent<Wave>();
+		Wait(10);
+		Assert.Equal(10, rock.transform.Find("Waves").GetComponent<MeshFilter>().sharedMesh.vertices.Length);
 	}
 
 	[Theory]

@@ -92,7 +92,7 @@ public class Wave : MonoBehaviour {
 			}
 		}
 		dictPos.Clear();
-		for (int i = 0; i < indices.Length - 3; i += 3) {
+		for (int i = 0; i < indices.Length; i += 3) {
 			links(nodes, indices[i], indices[i + 1]);
 			links(nodes, indices[i + 1], indices[i + 2]);
 			links(nodes, indices[i], indices[i + 2]);
