@@ -31,7 +31,7 @@ public class MeshHelper {
 			vert.normal = mesh.normals[i];
 			dict[vert.pos] = vert;
 		}
-		for (int i = 0; i < mesh.triangles.Length - 3; i += 3) {
+		for (int i = 0; i < mesh.triangles.Length; i += 3) {
 			links(dict, mesh.triangles[i + 0], mesh.triangles[i + 1]);
 			links(dict, mesh.triangles[i + 1], mesh.triangles[i + 2]);
 			links(dict, mesh.triangles[i + 0], mesh.triangles[i + 2]);
