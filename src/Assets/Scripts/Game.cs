@@ -156,7 +156,7 @@ public class Game : MonoBehaviour
 	
 	public void PlayApplause()
 	{
-		AudioSource.PlayClipAtPoint(audioApplause, Vector3.zero);
+		PlayClipAtPoint(audioApplause, Vector3.zero);
 	}
 
 	

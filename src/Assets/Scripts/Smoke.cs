@@ -13,7 +13,7 @@ public class Smoke : MonoBehaviour {
 
 	// Use this for initialization
 	protected void Start () {
-		if(!shares.TryGetValue(emitterSource, out instance) && !instance) {
+		if(!shares.TryGetValue(emitterSource, out instance) || !instance) {
 			instance = (ParticleEmitter)Instantiate(emitterSource);
 			DontDestroyOnLoad(instance.gameObject);
 			instance.useWorldSpace = true;
